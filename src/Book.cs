@@ -143,9 +143,9 @@ namespace SimpleDictation
                 b.name = newName;
                 try
                 {
-                    // The old file is removed before the new one is written, so a failed write
-                    // leaves neither file.
-                    File.Delete(fileFullName);
+                    // The file is moved before the new name is written into it, so a bad or taken
+                    // new name fails the move and neither book is lost.
+                    File.Move(fileFullName, fileFullNewName);
                     File.WriteAllText(fileFullNewName, b.toJsonText()); 
                     return true;
                 }

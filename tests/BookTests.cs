@@ -48,6 +48,10 @@ namespace SimpleDictation.Tests
             Assert.True(Book.renameBook("old", "new", root));
             Assert.Null(Book.getBook("old", root));
             Assert.Equal("new", Book.getBook("new", root).name);
+            Book.creatBook("other", root);
+            Assert.False(Book.renameBook("new", "other", root));
+            Assert.False(Book.renameBook("new", "a\\b", root));
+            Assert.Equal("new", Book.getBook("new", root).name);
         }
 
         [Fact]
