@@ -39,8 +39,7 @@ namespace SimpleDictation
             if (File.Exists(filePath))
             {
                 string file=File.ReadAllText(filePath, Encoding.UTF8);
-                Book b=JsonConvert.DeserializeObject<Book>(file);
-                return b;
+                return JsonConvert.DeserializeObject<Book>(file);
             }
             // Null, not an empty book, tells the caller no file exists under that name.
             return null;
