@@ -38,30 +38,30 @@ namespace SimpleDictation
             string filePath = rootPath+"\\books\\" + name + ".sdb";
             if (File.Exists(filePath))
             {
-                string file=File.ReadAllText(filePath, Encoding.UTF8);
-                return JsonConvert.DeserializeObject<Book>(file);
+                string json=File.ReadAllText(filePath, Encoding.UTF8);
+                return JsonConvert.DeserializeObject<Book>(json);
             }
             // Null, not an empty book, tells the caller no file exists under that name.
             return null;
         }
         public static List<Book> getAllBooks(string rootPath)
         {
-            string filePath = rootPath + @"\books";
-            if (Directory.Exists(filePath))
+            string booksDir = rootPath + @"\books";
+            if (Directory.Exists(booksDir))
             {
                 List<Book> bs = new List<Book>();
-                DirectoryInfo directory = new DirectoryInfo(filePath);
+                DirectoryInfo directory = new DirectoryInfo(booksDir);
                 // Every file in the folder is read as a book regardless of extension, so any other
                 // file there must also hold book JSON.
                 foreach (FileInfo finfo in directory.GetFiles())
                 {
-                    string file = File.ReadAllText(finfo.FullName, Encoding.UTF8);
-                    Book b = JsonConvert.DeserializeObject<Book>(file);
+                    string json = File.ReadAllText(finfo.FullName, Encoding.UTF8);
+                    Book b = JsonConvert.DeserializeObject<Book>(json);
                     //remove the '\n' and '\r' in the string of book's word's name property
-                    foreach (var temp in b.words)
+                    foreach (var word in b.words)
                     {
-                        temp.name = temp.name.Replace("\n", "");
-                        temp.name = temp.name.Replace("\r", "");
+                        word.name = word.name.Replace("\n", "");
+                        word.name = word.name.Replace("\r", "");
                     }
 
 
@@ -82,12 +82,12 @@ namespace SimpleDictation
         }
         public static bool creatBook(string name, string rootPath)
         {
-            string filePath = rootPath + @"\books";
-            if(!Directory.Exists(filePath))//if dir fo books not exist
+            string booksDir = rootPath + @"\books";
+            if(!Directory.Exists(booksDir))//if dir fo books not exist
             {
                 try
                 {
-                    Directory.CreateDirectory(filePath);
+                    Directory.CreateDirectory(booksDir);
                 }
                 catch(Exception)
                 {
